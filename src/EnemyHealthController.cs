@@ -52,6 +52,8 @@ public class EnemyHealthController : MonoBehaviour {
 
             FindObjectOfType<GamePlayScript>().EnemyKilledParticle(transform.position);
             GamePlayScript.Killed_Enemy += 1;
+            if (TCS_ArenaHandler.Instance)
+                TCS_ArenaHandler.Instance.diedAICars++;
             FindObjectOfType<GamePlayScript>().enemiesLeftLabel.text = GamePlayScript.Killed_Enemy.ToString() + "/" + GamePlayScript.Target_No_Enemy.ToString();
             print(GamePlayScript.Killed_Enemy.ToString() + "/" + GamePlayScript.Target_No_Enemy.ToString());
             // Equality means CupDown fires once, on the kill that reaches the target.

@@ -90,6 +90,7 @@ public class GamePlayScript : MonoBehaviour
         }
 
         enemiesLeftLabel.text = Killed_Enemy.ToString() + "/" + Target_No_Enemy.ToString();
+        InvokeRepeating("Countdown", 1, 1);
     }
 
     public void EnemyKilledParticle(Vector3 position)
@@ -161,6 +162,7 @@ public class GamePlayScript : MonoBehaviour
         coroutineDialogue = CollectCup(CupCollectDialogue);
         StartCoroutine(coroutineDialogue);
         Cup.GetComponent<Animator>().enabled = true;
+        ShowGameComplete();
     }
 
     public void ShowGameComplete()

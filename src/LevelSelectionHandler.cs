@@ -84,6 +84,8 @@ public class LevelSelectionHandler : MonoBehaviour {
 	{
 		PlayerPrefs.SetInt ("CurrentLevel", Level_No);
 		FindObjectOfType<GoogleMobileAdsDemoScript> ().ShowInterstitial ();
+		Loading.SetActive (true);
+		LoadLevel ();
 	}
 	void LoadAd()
 	{
@@ -91,6 +93,7 @@ public class LevelSelectionHandler : MonoBehaviour {
 	}
 	void LoadLevel()
 	{
+		Application.LoadLevel ("GamePlay");
 	}
 
 }

@@ -107,10 +107,27 @@ public class PlayerSelectionHandler : MonoBehaviour {
 
 	public void UnlockButtonClicked()
 	{
-	 
+		// Buys the locked bus on show (vehicleNumber 2-4) when the coins cover its price.
+		int price = vehicleNumber == 2 ? Bus2Price : vehicleNumber == 3 ? Bus3Price : Bus4Price;
+		currentCash = PlayerPrefs.GetInt ("UserCash", 0);
+		if (!Lock.activeInHierarchy || currentCash < price)
+			return;
+		currentCash -= price;
+		PlayerPrefs.SetInt ("UserCash", currentCash);
+		PlayerPrefs.SetInt ("Bus" + vehicleNumber + "UnLocked", 1);
+		if (vehicleNumber == 2)
+			bus2Lock = 1;
+		else if (vehicleNumber == 3)
+			bus3Lock = 1;
+		else
+			bus4Lock = 1;
+		Lock.SetActive (false);
+		buspriceText.text = "";
+		userCash.text = currentCash == 0 ? "" + currentCash : currentCash.ToString (format);
 	}
 	public void VideoButtonClicked()
 	{
+		FindObjectOfType<GoogleMobileAdsDemoScript> ().ShowRewardBasedVideo ();
 	}
 	public void addCash()
 	{
