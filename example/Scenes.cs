@@ -125,14 +125,20 @@ public static class Scenes
         hud.tiltInfo = Obj("TiltInfo", hud.gameObject, false);
     }
 
-    // An AI car: its health bar is a child Image.
-    static GameObject Enemy(string name)
+    static GameObject Car(string name, string tag)
     {
         var car = Obj(name);
-        car.tag = "Enemy1";
+        car.tag = tag;
         car.AddComponent<Collider>();
         car.AddComponent<Rigidbody>();
         car.AddComponent<RCC_CarControllerV3>();
+        return car;
+    }
+
+    // An AI car: its health bar is a child Image.
+    static GameObject Enemy(string name)
+    {
+        var car = Car(name, "Enemy1");
         var health = car.AddComponent<EnemyHealthController>();
         health.Health = health.TotalHealth = 100;
         health.HealthImage = Add<Image>("Health", car);
@@ -143,11 +149,7 @@ public static class Scenes
     // A bus: its health bar is a child Image, and its Weapon child damages the AI cars it touches.
     static GameObject Bus(string name)
     {
-        var bus = Obj(name);
-        bus.tag = "Player";
-        bus.AddComponent<Collider>();
-        bus.AddComponent<Rigidbody>();
-        bus.AddComponent<RCC_CarControllerV3>();
+        var bus = Car(name, "Player");
         bus.AddComponent<TCS_PlayerHandler>();
         var health = bus.AddComponent<PlayerHealthController>();
         health.Health = health.TotalHealth = 150;

@@ -197,7 +197,7 @@ namespace UnityEngine
             int index = pending;
             pending = -1;
             foreach (var go in objects.ToList())
-                if (go.transform.parent is null && go.live)
+                if (go.transform.parent is null)
                     Kill(go);
             routines.Clear();
             invokes.Clear();
