@@ -64,6 +64,15 @@ public class GameTests : System.IDisposable
         Assert.True(On("GameComplete"));
     }
 
+    // GameOverAD and GameCompleteAD end the level alike.
+    void EndsWith(string dialogue)
+    {
+        Assert.True(On(dialogue));
+        Assert.False(On("TimeBar"));
+        Assert.Equal(0, Time.timeScale);
+        Assert.Contains(InterstitialShown, log.ToString());
+    }
+
     static void Fail()
     {
         Click("GamePlay", "OkButtonClicked");
@@ -214,10 +223,7 @@ public class GameTests : System.IDisposable
         Assert.Equal("00:01", Label("TimeText"));
         Assert.False(On("GameFail"));
         Host.Run(1);
-        Assert.True(On("GameFail"));
-        Assert.False(On("TimeBar"));
-        Assert.Equal(0, Time.timeScale);
-        Assert.Contains(InterstitialShown, log.ToString());
+        EndsWith("GameFail");
     }
 
     [Fact]
@@ -301,10 +307,7 @@ public class GameTests : System.IDisposable
         Assert.False(On("GameComplete"));
         Assert.DoesNotContain(InterstitialShown, log.ToString());
         Host.Run(0.2);
-        Assert.True(On("GameComplete"));
-        Assert.False(On("TimeBar"));
-        Assert.Equal(0, Time.timeScale);
-        Assert.Contains(InterstitialShown, log.ToString());
+        EndsWith("GameComplete");
     }
 
     [Fact]

@@ -412,10 +412,11 @@ namespace UnityEngine
 
         public static void LoadLevel(string name)
         {
-            if (Host.IndexOf(name) < 0)
+            int index = Host.IndexOf(name);
+            if (index < 0)
                 Console.WriteLine("Scene '" + name + "' couldn't be loaded: it is not in the build list.");
             else
-                LoadLevel(Host.IndexOf(name));
+                LoadLevel(index);
         }
     }
 
