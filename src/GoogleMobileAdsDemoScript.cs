@@ -102,10 +102,33 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 		rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
 		rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
 
-		if (rewardBasedVideo == null) {
+		if (!rewardBasedVideo.IsLoaded ()) {
 			RequestRewardBasedVideo ();
 		}
 
+	}
+
+	/// <summary>
+	/// Each scene's instance makes its own banner and interstitial and adds its handlers to the
+	/// singleton, so it frees them and takes its handlers off when its scene goes.
+	/// </summary>
+	public void OnDestroy()
+	{
+		if (bannerView != null) {
+			bannerView.Destroy ();
+		}
+		if (interstitial != null) {
+			interstitial.Destroy ();
+		}
+		if (rewardBasedVideo != null) {
+			rewardBasedVideo.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+			rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+			rewardBasedVideo.OnAdOpening -= HandleRewardBasedVideoOpened;
+			rewardBasedVideo.OnAdStarted -= HandleRewardBasedVideoStarted;
+			rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+			rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
+			rewardBasedVideo.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
+		}
 	}
 
 	/// <summary>

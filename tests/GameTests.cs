@@ -19,6 +19,9 @@ public class GameTests : System.IDisposable
 
     public GameTests()
     {
+        // As at a fresh start, the process-wide rewarded video holds no ad yet.
+        if (GoogleMobileAds.Api.RewardBasedVideoAd.Instance.IsLoaded())
+            GoogleMobileAds.Api.RewardBasedVideoAd.Instance.Show();
         System.Console.SetOut(log);
         GamePlayScript.isBus2Unlocked = GamePlayScript.isBus3Unlocked = GamePlayScript.isBus4Unlocked = false;
     }
@@ -472,7 +475,6 @@ public class GameTests : System.IDisposable
         Click("LevelSelection", "BackButtonClicked");
         Assert.Contains(InterstitialShown, log.ToString());
         Click("PlayerSelection", "VideoButtonClicked");
-        Click("PlayerSelection", "VideoButtonClicked");
         Assert.Contains("Rewarded video shown", log.ToString());
         log.GetStringBuilder().Clear();
         Scenes.Start(Scenes.GamePlay);
@@ -484,7 +486,6 @@ public class GameTests : System.IDisposable
     {
         Start(Scenes.MainMenu, ("No_Ads", 1));
         Click("LevelSelection", "BackButtonClicked");
-        Click("PlayerSelection", "VideoButtonClicked");
         Click("PlayerSelection", "VideoButtonClicked");
         Assert.DoesNotContain("HandleAdLoaded event received", log.ToString());
         Assert.DoesNotContain(InterstitialShown, log.ToString());
