@@ -43,7 +43,7 @@ public class GamePlayScript : MonoBehaviour
 
     void Awake()
     {
-        GameObject _camera = Instantiate(Resources.Load("ENV")) as GameObject;
+        Instantiate(Resources.Load("ENV"));
     }
     void Start()
     {

@@ -87,8 +87,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 	public void Start()
 	{
 		// Initialize the Google Mobile Ads SDK.
-		string appId = AppID;
-		MobileAds.Initialize(appId);
+		MobileAds.Initialize(AppID);
 
 		// Get singleton reward based video ad reference.
 		rewardBasedVideo = RewardBasedVideoAd.Instance;
@@ -174,8 +173,6 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 	/// </summary>
 	void RequestBanner()
 	{
-		string adUnitId = BannerId;
-
 		// Clean up banner ad before creating a new one.
 		if (this.bannerView != null)
 		{
@@ -183,7 +180,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 		}
 
 		// Create a 320x50 banner at the top of the screen.
-		this.bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Top);
+		this.bannerView = new BannerView(BannerId, AdSize.Banner, AdPosition.Top);
 
 		// Register for ad events.
 		this.bannerView.OnAdLoaded += this.HandleAdLoaded;
@@ -202,7 +199,6 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 	/// </summary>
 	public void RequestInterstitial()
 	{
-		string adUnitId = InterstialId;
 		// Clean up interstitial ad before creating a new one.
 		if (this.interstitial != null)
 		{
@@ -210,7 +206,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 		}
 
 		// Create an interstitial.
-		this.interstitial = new InterstitialAd(adUnitId);
+		this.interstitial = new InterstitialAd(InterstialId);
 
 		// Register for ad events.
 		this.interstitial.OnAdLoaded += this.HandleInterstitialLoaded;
@@ -402,10 +398,8 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 	/// </summary>
 	public void HandleRewardBasedVideoRewarded(object sender, Reward args)
 	{
-		string type = args.Type;
-		double amount = args.Amount;
 		print(
-			"HandleRewardBasedVideoRewarded event received for " + amount.ToString() + " " + type);
+			"HandleRewardBasedVideoRewarded event received for " + args.Amount.ToString() + " " + args.Type);
 	}
 
 	public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)

@@ -66,7 +66,7 @@ public class TCS_ArenaHandler : MonoBehaviour {
 
         for (int i = 0; i < currentLevel; i++) {
 
-            GameObject AI = Instantiate(aiCars[i], aiSpawnPositions[i].transform.position, aiSpawnPositions[i].transform.rotation) as GameObject;
+            GameObject AI = Instantiate(aiCars[i], aiSpawnPositions[i].transform.position, aiSpawnPositions[i].transform.rotation);
             // Opponents stay frozen until CountDown or SkipIntro hands over control.
             AI.GetComponent<RCC_CarControllerV3>().canControl = false;
             allAiCars.Add(AI.gameObject);
