@@ -11,7 +11,7 @@ public class EnemyHealthController : MonoBehaviour {
 
     public int TotalHealth = 100;
     private int currentLevel;
-    private bool hit = true;
+    private bool canTakeDamage = true;
 
     // Use this for initialization
     void Start () {
@@ -31,17 +31,17 @@ public class EnemyHealthController : MonoBehaviour {
 
     public void DoDamage(float damage)
     {
-        // After a hit, further hits are ignored until SetPlayerHealth clears the flag 10 seconds
+        // After a hit, further hits are ignored until DamageCooldown sets the flag again 10 seconds
         // later.
-        if (!hit) return;
-        if (hit&&Health > 0)
+        if (!canTakeDamage) return;
+        if (canTakeDamage&&Health > 0)
         {
             // With TotalHealth 100, a 35-point hit removes 0.35 of the bar.
             HealthImage.fillAmount -= damage/TotalHealth;
             Health -= damage;
-            hit = false;
+            canTakeDamage = false;
 
-            StartCoroutine("SetPlayerHealth");
+            StartCoroutine("DamageCooldown");
         }
         // The kill is counted only once health reaches zero. The label and the target check both
         // read the shared static counters.
@@ -65,9 +65,9 @@ public class EnemyHealthController : MonoBehaviour {
         }
     }
 
-    IEnumerator SetPlayerHealth()
+    IEnumerator DamageCooldown()
     {
         yield return new WaitForSeconds(10);
-        hit = true;
+        canTakeDamage = true;
     }
 }

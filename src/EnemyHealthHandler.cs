@@ -6,7 +6,7 @@ public class EnemyHealthHandler : MonoBehaviour
 {
 
     public float Health;
-    bool EnemyAlive = true;
+    bool canTakeDamage = true;
 
     // Use this for initialization
     void Start()
@@ -29,7 +29,7 @@ public class EnemyHealthHandler : MonoBehaviour
         {
 
             // Only Player or Player1 collisions deal the fixed 10 damage.
-            if (EnemyAlive == true)
+            if (canTakeDamage == true)
             {
 
                 DoDamage(10);
@@ -40,22 +40,21 @@ public class EnemyHealthHandler : MonoBehaviour
 
     public void DoDamage(float damage)
     {
-        // EnemyAlive works as a 5-second hit cooldown rather than a life flag. SetEnemyHealth sets
-        // it back to true.
-        if (!EnemyAlive) return;
-        if (EnemyAlive && Health > 0)
+        // canTakeDamage is off for 5 seconds after a hit. DamageCooldown sets it back to true.
+        if (!canTakeDamage) return;
+        if (canTakeDamage && Health > 0)
         {
             Health -= damage;
-            EnemyAlive = false;
+            canTakeDamage = false;
 
-            StartCoroutine("SetEnemyHealth");
+            StartCoroutine("DamageCooldown");
         }
 
     }
 
-    IEnumerator SetEnemyHealth()
+    IEnumerator DamageCooldown()
     {
         yield return new WaitForSeconds(5);
-        EnemyAlive = true;
+        canTakeDamage = true;
     }
 }

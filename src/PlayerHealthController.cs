@@ -6,7 +6,7 @@ public class PlayerHealthController : MonoBehaviour {
 	public float Health;
 	public int TotalHealth=150;
 	public Image HealthImage;
-	bool PlayerAlive=true;
+	bool canTakeDamage=true;
 	void Start () {
 	}
 	
@@ -23,15 +23,15 @@ public class PlayerHealthController : MonoBehaviour {
 	/// </summary>
 	public void DoDamage(float damage)
 	{
-		if (!PlayerAlive)
+		if (!canTakeDamage)
 			return;
 		
-		if (PlayerAlive&&Health > 0) {
+		if (canTakeDamage&&Health > 0) {
 
 			HealthImage.fillAmount -= (damage / TotalHealth);
 			Health -= damage;
-			PlayerAlive = false;
-			StartCoroutine ("SetPlayerHealth");
+			canTakeDamage = false;
+			StartCoroutine ("DamageCooldown");
 		}
 
 		if (Health <= 0) {
@@ -40,10 +40,10 @@ public class PlayerHealthController : MonoBehaviour {
 		}
 	}
 
-	IEnumerator SetPlayerHealth()
+	IEnumerator DamageCooldown()
 	{
 		yield return new WaitForSeconds(3f);
-		PlayerAlive = true ;
+		canTakeDamage = true ;
 	}
 
 }
