@@ -6,7 +6,7 @@ public class PlayerSelectionHandler : MonoBehaviour {
 	/// means bought.
 	/// </summary>
 	int right, left,vehicleNumber, SelectedVehicle;
-	int totalBusLocks,bus2Lock,bus3Lock,bus4Lock,bus5Lock,bus6Lock;
+	int totalBusLocks,bus2Unlocked,bus3Unlocked,bus4Unlocked,bus5Unlocked,bus6Unlocked;
 	public GameObject[] vehicles;
 	public GameObject[] BusLocks;
 	public GameObject Lock;
@@ -52,9 +52,9 @@ public class PlayerSelectionHandler : MonoBehaviour {
 
 
 		// Missing keys read as 0, so buses 2–4 start locked. The first vehicle needs no key.
-		bus2Lock = PlayerPrefs.GetInt ("Bus2UnLocked");
-		bus3Lock = PlayerPrefs.GetInt ("Bus3UnLocked");
-		bus4Lock = PlayerPrefs.GetInt ("Bus4UnLocked");
+		bus2Unlocked = PlayerPrefs.GetInt ("Bus2UnLocked");
+		bus3Unlocked = PlayerPrefs.GetInt ("Bus3UnLocked");
+		bus4Unlocked = PlayerPrefs.GetInt ("Bus4UnLocked");
 	
 	}
 	
@@ -116,11 +116,11 @@ public class PlayerSelectionHandler : MonoBehaviour {
 		PlayerPrefs.SetInt ("UserCash", currentCash);
 		PlayerPrefs.SetInt ("Bus" + vehicleNumber + "UnLocked", 1);
 		if (vehicleNumber == 2)
-			bus2Lock = 1;
+			bus2Unlocked = 1;
 		else if (vehicleNumber == 3)
-			bus3Lock = 1;
+			bus3Unlocked = 1;
 		else
-			bus4Lock = 1;
+			bus4Unlocked = 1;
 		Lock.SetActive (false);
 		buspriceText.text = "";
 		userCash.text = currentCash == 0 ? "" + currentCash : currentCash.ToString (format);
@@ -162,7 +162,7 @@ public class PlayerSelectionHandler : MonoBehaviour {
 			{
 				HideVehicles ();
 						vehicles [1].SetActive (true);
-				if(bus2Lock == 1)
+				if(bus2Unlocked == 1)
 				{
 					Lock.SetActive (false);
 					buspriceText.text = "";
@@ -179,7 +179,7 @@ public class PlayerSelectionHandler : MonoBehaviour {
 				{
 				HideVehicles ();
 						vehicles [2].SetActive (true);
-				if(bus3Lock == 1)
+				if(bus3Unlocked == 1)
 				{
 					Lock.SetActive (false);
 					buspriceText.text ="";
@@ -211,7 +211,7 @@ public class PlayerSelectionHandler : MonoBehaviour {
 		if (vehicleNumber == 1) {
             HideVehicles();
             vehicles[1].SetActive(true);
-			if (bus2Lock == 1)
+			if (bus2Unlocked == 1)
 			{
 				Lock.SetActive (false);
 				buspriceText.text = "";
@@ -228,7 +228,7 @@ public class PlayerSelectionHandler : MonoBehaviour {
             HideVehicles();
             vehicles[2].SetActive(true);
 
-            if (bus3Lock == 1)
+            if (bus3Unlocked == 1)
             {
                 Lock.SetActive(false);
                 buspriceText.text = "";
@@ -246,7 +246,7 @@ public class PlayerSelectionHandler : MonoBehaviour {
             HideVehicles();
             vehicles[3].SetActive(true);
 
-            if (bus4Lock == 1)
+            if (bus4Unlocked == 1)
             {
                 Lock.SetActive(false);
                 buspriceText.text = "";
