@@ -167,19 +167,19 @@ public class GamePlayScript : MonoBehaviour
 
     public void ShowGameComplete()
     {
-        int nextlvl = PlayerPrefs.GetInt("CurrentLevel", 1);
-        int nextLock = PlayerPrefs.GetInt("totalLocks", 1);
+        int finishedLevel = PlayerPrefs.GetInt("CurrentLevel", 1);
+        int totalLocks = PlayerPrefs.GetInt("totalLocks", 1);
 
         // totalLocks advances only when the finished level is the highest unlocked one, so
         // replaying earlier levels unlocks nothing new.
-        if (nextlvl == nextLock)
+        if (finishedLevel == totalLocks)
         {
-            nextLock++;
-            PlayerPrefs.SetInt("totalLocks", nextLock);
+            totalLocks++;
+            PlayerPrefs.SetInt("totalLocks", totalLocks);
         }
 
         // Cash scales with level, so level 4 adds 2000.
-        UserCash(500 * nextlvl);
+        UserCash(500 * finishedLevel);
         UnlockBus();
         // The 3.5-second delay lets the trophy play before the dialogue and ad. Invoke uses scaled
         // time, so pausing postpones it.
